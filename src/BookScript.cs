@@ -125,6 +125,12 @@ public class BookScript : MonoBehaviour
 			return;
 		}
 
+		// At -1 the book is closed and has no page to show.
+		if (index < 0)
+		{
+			return;
+		}
+
 		glyphPlane.GetComponent<Renderer>().material.mainTexture = cGlyph;
 		text.text = Path.GetFileNameWithoutExtension(glyph_paths[index].FullName);
 	}
