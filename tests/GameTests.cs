@@ -1,14 +1,13 @@
 using System;
 using System.IO;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Plays the example's scene from the player's commands. The glyphs are two L shapes of different
-/// widths, ink reaching the edges; the book may list them in either order.
+/// Plays the example's scene from the player's commands. The glyphs are two strokes from the bottom-left
+/// corner to the top-right one, of different widths; the book may list them in either order.
 /// </summary>
 public class GameTests
 {
@@ -55,11 +54,11 @@ public class GameTests
 		Play("next");
 		string first = scene.book.text.text;
 		Assert.True(scene.book.glyphPlane.activeSelf);
-		Assert.Equal(first == "ell" ? 64 : 96, scene.book.glyphPlane.GetComponent<Renderer>().material.mainTexture.width);
+		Assert.Equal(first == "slash" ? 64 : 96, scene.book.glyphPlane.GetComponent<Renderer>().material.mainTexture.width);
 
 		Play("next");
 		Assert.NotEqual(first, scene.book.text.text);
-		Assert.Equal(first == "ell" ? 96 : 64, scene.book.glyphPlane.GetComponent<Renderer>().material.mainTexture.width);
+		Assert.Equal(first == "slash" ? 96 : 64, scene.book.glyphPlane.GetComponent<Renderer>().material.mainTexture.width);
 		Assert.False(scene.book.nextButton.gameObject.activeSelf);
 
 		Play("prev");
@@ -131,14 +130,14 @@ public class GameTests
 	public void TracingTheGlyphScoresWellAboveTracingOffIt()
 	{
 		StartRound();
-		Play("down 250 500", "move 250 100", "move 550 100", "up", "wait 60");
+		Play("down 250 100", "move 550 500", "up", "wait 60");
 		float onGlyph = Score();
 		Assert.True(onGlyph > 80, "score " + onGlyph);
 
 		Play("wait 2", "down 400 100", "move 400 500", "up", "wait 1");
 		StartRound();
 		Play("down 250 500", "move 550 100", "up", "wait 60");
-		Assert.True(Score() < onGlyph - 60, "score " + Score());
+		Assert.True(Score() < onGlyph - 60, onGlyph + " against " + Score());
 	}
 
 	[Fact]

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -68,8 +69,8 @@ namespace UnityEngine
 		/// </summary>
 		internal void Send(string message)
 		{
-			GetType().GetMethod(message, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, Type.EmptyTypes)
-				?.Invoke(this, System.Reflection.BindingFlags.DoNotWrapExceptions, null, null, null);
+			GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes)
+				?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
 		}
 	}
 
