@@ -136,13 +136,15 @@ public class Scene
 			{
 				Vector3 p = o.transform.position;
 				string line = string.Format(CultureInfo.InvariantCulture, "  {0} ({1:0.00}, {2:0.00}, {3:0.00})", o.name, p.x, p.y, p.z);
-				if (o.GetComponent<Text>() != null)
+				Text text = o.GetComponent<Text>();
+				Light light = o.GetComponent<Light>();
+				if (text != null)
 				{
-					line += " \"" + o.GetComponent<Text>().text + "\"";
+					line += " \"" + text.text + "\"";
 				}
-				if (o.GetComponent<Light>() != null)
+				if (light != null)
 				{
-					line += string.Format(CultureInfo.InvariantCulture, " intensity {0:0.00}", o.GetComponent<Light>().intensity);
+					line += string.Format(CultureInfo.InvariantCulture, " intensity {0:0.00}", light.intensity);
 				}
 				output.WriteLine(line);
 			}
