@@ -15,7 +15,7 @@ namespace UnityEngine
 		public int pixelWidth = 800;
 		public int pixelHeight = 600;
 
-		public static Camera main => PlayerLoop.objects.Where(o => o.activeSelf).Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null);
+		public static Camera main => PlayerLoop.Active<Camera>().FirstOrDefault();
 
 		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{
@@ -122,7 +122,7 @@ namespace UnityEngine
 		{
 			hitInfo = new RaycastHit();
 			float best = float.MaxValue;
-			foreach (BoxCollider box in PlayerLoop.objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<BoxCollider>()))
+			foreach (BoxCollider box in PlayerLoop.Active<BoxCollider>())
 			{
 				float t = box.Cast(ray);
 				if (t >= 0 && t < best)

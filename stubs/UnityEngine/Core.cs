@@ -112,11 +112,14 @@ namespace UnityEngine
 			Input.held = false;
 		}
 
-		private static IEnumerable<MonoBehaviour> Active() => objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+		/// <summary>
+		/// The components of type T on the scene's active objects, in the order the objects were made.
+		/// </summary>
+		internal static List<T> Active<T>() => objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<T>()).ToList();
 
 		public static void Frame()
 		{
-			foreach (MonoBehaviour script in Active().Where(s => !s.started))
+			foreach (MonoBehaviour script in Active<MonoBehaviour>().Where(s => !s.started))
 			{
 				script.started = true;
 				script.Send("Start");
@@ -135,7 +138,7 @@ namespace UnityEngine
 			{
 				Send(pressed, "OnMouseUp");
 			}
-			Send(Active(), "Update");
+			Send(Active<MonoBehaviour>(), "Update");
 			Input.down = false;
 			Input.up = false;
 			Time.realtime += Time.deltaTime;
@@ -180,7 +183,7 @@ namespace UnityEngine
 
 		public static void Quit()
 		{
-			Send(Active(), "OnApplicationQuit");
+			Send(Active<MonoBehaviour>(), "OnApplicationQuit");
 		}
 	}
 
