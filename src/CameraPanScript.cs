@@ -88,7 +88,7 @@ public class CameraPanScript : MonoBehaviour
 				}
 				else if ((camera.transform.position.y < 4.8f) && (camera.transform.position.y > -4.8f))
 				{
-					if ((camera.transform.position.y > 0.01f) && (camera.transform.position.y < -0.01f))
+					if ((camera.transform.position.y > 0.01f) || (camera.transform.position.y < -0.01f))
 					{
 						p.y = p.y + ((0 - p.y) * 0.7f);
 					}

@@ -64,6 +64,8 @@ public class Summon : MonoBehaviour
 		successPlane_top.SetActive(false);
 		successPlane_outline.SetActive(false);
 		targetTexture = target;
+		// Starts from an empty mask, so the previous glyph's pixels count no more.
+		checkTexture.SetPixels(new Color[CHECK_GRANULARITY * CHECK_GRANULARITY]);
 
 		Color white = new Color(1, 1, 1, 1);
 		Color clear = new Color(0, 0, 0, 0);
@@ -225,6 +227,7 @@ public class Summon : MonoBehaviour
 				}
 			}
 		}
+		Destroy(temp);
 
 		successTexture.Apply();
 
@@ -269,13 +272,14 @@ public class Summon : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Allocates a fresh 1024² texture and fills it with transparent black so findBounds sees no
-	/// ink.
+	/// Frees the last tracing, then allocates a fresh 1024² texture and fills it with transparent
+	/// black so findBounds sees no ink.
 	/// </summary>
 	public void clear()
 	{
 		Color c = new Color(0.0f, 0.0f, 0.0f, 0.0f);
 
+		Destroy(inputTexture);
 		inputTexture = new Texture2D(1024, 1024, TextureFormat.RGBA32, false, linear: true);
 		inputTexture.wrapMode = TextureWrapMode.Repeat;
 		

@@ -11,7 +11,7 @@ public class UIManager : MonoBehaviour
     public float demonSuccess;
 
     /// <summary>
-    /// The leading slash is needed because this is appended directly to Application.dataPath.
+    /// The leading slash is needed because this is appended directly to Application.persistentDataPath.
     /// </summary>
     [HideInInspector]
     private string infoFileLocation = "/playerSettings.dat";
@@ -28,15 +28,15 @@ public class UIManager : MonoBehaviour
         data.demonName = demonName;
         data.demonInfo = demonInfo;
         data.demonSuccess = demonSuccess;
-        File.WriteAllText(Application.dataPath + infoFileLocation, JsonUtility.ToJson(data));
+        File.WriteAllText(Application.persistentDataPath + infoFileLocation, JsonUtility.ToJson(data));
     }
 
     public void Load()
     {
         // With no file yet, nothing changes and the fields keep their current values.
-        if (File.Exists(Application.dataPath + infoFileLocation))
+        if (File.Exists(Application.persistentDataPath + infoFileLocation))
         {
-            string json = File.ReadAllText(Application.dataPath + infoFileLocation);
+            string json = File.ReadAllText(Application.persistentDataPath + infoFileLocation);
             SaveData data = JsonUtility.FromJson<SaveData>(json);
             demonName = data.demonName;
             demonInfo = data.demonInfo;

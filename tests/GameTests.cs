@@ -6,8 +6,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Plays the example's scene from the player's commands. The glyphs are two strokes from the bottom-left
-/// corner to the top-right one, of different widths; the book may list them in either order.
+/// Plays the example's scene from the player's commands. The glyphs are a slash (64 pixels wide) and a
+/// backslash (96 wide), each running from corner to corner; the book may list them in either order.
 /// </summary>
 public class GameTests
 {
@@ -34,12 +34,20 @@ public class GameTests
 	private float CameraY => scene.camera.transform.position.y;
 
 	/// <summary>
-	/// Opens the first page and drags the camera from the book up to the circle.
+	/// Opens the next page and drags the camera from the book by 9 units, so that it lands on the circle
+	/// at once.
 	/// </summary>
 	private void StartRound()
 	{
-		Play("next", "down 400 530", "move 400 30", "up");
+		Play("next", "down 50 590", "move 50 50", "up");
 	}
+
+	/// <summary>
+	/// The open page's stroke, in screen pixels over the circle.
+	/// </summary>
+	private string[] Stroke() => scene.book.text.text == "slash"
+		? new[] { "down 250 100", "move 550 500", "up" }
+		: new[] { "down 250 500", "move 550 100", "up" };
 
 	private float Score()
 	{
@@ -127,16 +135,19 @@ public class GameTests
 	}
 
 	[Fact]
-	public void TracingTheGlyphScoresWellAboveTracingOffIt()
+	public void TracingTheGlyphScoresWellAboveTheSameStrokeOnTheNextMirroredGlyph()
 	{
 		StartRound();
-		Play("down 250 100", "move 550 500", "up", "wait 60");
+		string[] stroke = Stroke();
+		Play(stroke);
+		Play("wait 60");
 		float onGlyph = Score();
 		Assert.True(onGlyph > 80, "score " + onGlyph);
 
 		Play("wait 2", "down 400 100", "move 400 500", "up", "wait 1");
 		StartRound();
-		Play("down 250 500", "move 550 100", "up", "wait 60");
+		Play(stroke);
+		Play("wait 60");
 		Assert.True(Score() < onGlyph - 60, onGlyph + " against " + Score());
 	}
 
@@ -170,7 +181,7 @@ public class GameTests
 		Assert.False(state.summon || state.timeOut || state.showGlyph || state.endGame);
 		Assert.False(scene.summoner.successPlane_top.activeSelf);
 
-		Play("down 400 530", "move 400 30", "up");
+		Play("down 50 590", "move 50 50", "up");
 		Assert.True(state.summon);
 	}
 }

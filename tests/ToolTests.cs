@@ -39,7 +39,8 @@ public class ToolTests
 	[Fact]
 	public void QuittingSavesTheDemonRecordAndLoadReadsItBack()
 	{
-		string file = Application.dataPath + "/playerSettings.dat";
+		System.Environment.SetEnvironmentVariable("XDG_DATA_HOME", System.AppContext.BaseDirectory + "data");
+		string file = Application.persistentDataPath + "/playerSettings.dat";
 		File.Delete(file);
 		UIManager other = new GameObject("Other UI").AddComponent<UIManager>();
 		other.demonName = "kept";
@@ -51,6 +52,7 @@ public class ToolTests
 		scene.uiManager.demonSuccess = 0.75f;
 		other.gameObject.SetActive(false);
 		PlayerLoop.Quit();
+		Assert.True(File.Exists(file));
 		other.Load();
 		Assert.Equal("Baal", other.demonName);
 		Assert.Equal("first of the kings", other.demonInfo);

@@ -45,7 +45,18 @@ namespace UnityEngine
 		public static GameObject Find(string name) => PlayerLoop.objects.Find(o => o.active && o.name == name);
 	}
 
-	public class Component
+	/// <summary>
+	/// The engine's base object. Destroy frees what an object holds; only textures hold anything here.
+	/// </summary>
+	public class Object
+	{
+		public static void Destroy(Object obj)
+		{
+			(obj as Texture2D)?.Free();
+		}
+	}
+
+	public class Component : Object
 	{
 		public GameObject gameObject { get; internal set; }
 
@@ -225,7 +236,12 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
+		/// <summary>
+		/// The user's own data folder for the game, made on first use: Program under XDG_DATA_HOME
+		/// (~/.local/share) on Linux, under the local application data on Windows.
+		/// </summary>
+		public static string persistentDataPath => System.IO.Directory.CreateDirectory(System.IO.Path.Combine(
+			Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Program")).FullName;
 	}
 
 	public static class PlayerPrefs

@@ -15,7 +15,7 @@ namespace UnityEngine
 		Repeat
 	}
 
-	public class Texture2D
+	public class Texture2D : Object
 	{
 		public TextureWrapMode wrapMode;
 		private Color[] pixels;
@@ -26,6 +26,14 @@ namespace UnityEngine
 		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear)
 		{
 			Reinitialize(width, height);
+		}
+
+		/// <summary>
+		/// Drops the pixels, so a destroyed texture that is still used throws.
+		/// </summary>
+		internal void Free()
+		{
+			pixels = null;
 		}
 
 		public void Reinitialize(int width, int height)
