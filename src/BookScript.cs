@@ -22,7 +22,7 @@ public class BookScript : MonoBehaviour
 	private Texture2D nGlyph;
 
 	/// <summary>
-	/// -1 means no glyph is selected; fug() then hides the page, texts and prev button.
+	/// -1 means no glyph is selected; updatePage() then hides the page, texts and prev button.
 	/// </summary>
 	private int index = -1;
 
@@ -63,13 +63,13 @@ public class BookScript : MonoBehaviour
 		nGlyph.LoadImage(File.ReadAllBytes(glyph_paths[0].FullName));
 
 
-		fug();
+		updatePage();
 	}
 
 
 	void Update()
 	{
-		// The buttons stay hidden for the whole round. Otherwise fug() re-syncs the page every
+		// The buttons stay hidden for the whole round. Otherwise updatePage() re-syncs the page every
 		// frame while nothing is selected or the game is ending.
 		if (Singleton<GameState>.Instance.summon)
 		{
@@ -78,7 +78,7 @@ public class BookScript : MonoBehaviour
 		}
 		else if ((!Singleton<GameState>.Instance.glyphSelected) || (Singleton<GameState>.Instance.endGame))
 		{
-			fug();
+			updatePage();
 		}
 
 		if (startNow)
@@ -102,7 +102,7 @@ public class BookScript : MonoBehaviour
 			index = -1;
 		}
 
-		fug();
+		updatePage();
 
 		// The three textures form a sliding window around index; stepping back shifts
 		// next<-current<-previous and loads only the file before index.
@@ -143,7 +143,7 @@ public class BookScript : MonoBehaviour
 			index = glyph_paths.Count - 1;
 		}
 
-		fug();
+		updatePage();
 
 		// Stepping forward shifts previous<-current<-next and loads only the file after index;
 		// nGlyph is null at the last entry.
@@ -170,7 +170,7 @@ public class BookScript : MonoBehaviour
 		text.text = Path.GetFileNameWithoutExtension(glyph_paths[index].FullName);
 	}
 
-	private void fug()
+	private void updatePage()
 	{
 		if (index >= 0)
 		{
