@@ -23,7 +23,7 @@ public class Summon : MonoBehaviour
 	private static Vector3 nullvector = new Vector3(-6, -6, -6);
 	private bool dragging = false;
 
-	private Vector3 lp;
+	private Vector3 lastPoint;
 
 
 	/// <summary>
@@ -73,10 +73,10 @@ public class Summon : MonoBehaviour
 		for (int y = 0; y < CHECK_GRANULARITY; y++)
 		{
 			// Samples the target at mask resolution: y = 128 on a 1024-high glyph reads row 512.
-			int ty = (int)((float)y/(float)CHECK_GRANULARITY*targetTexture.height);
+			int ty = (int)((float)y/CHECK_GRANULARITY*targetTexture.height);
 			for (int x = 0; x < CHECK_GRANULARITY; x++)
 			{
-				int tx = (int)((float)x / (float)CHECK_GRANULARITY * targetTexture.width);
+				int tx = (int)((float)x / CHECK_GRANULARITY * targetTexture.width);
 
 				// Skipping pixels already whitened by a neighbour's widening keeps the else branch
 				// from erasing them.
@@ -92,7 +92,7 @@ public class Summon : MonoBehaviour
 					ink++;
 					for (int i = 1; i < FATNESSING; i++)
 					{
-						for (float c = 0; c < 6.2831855f; c += 0.4f*(1.1f - (float)i/(float)FATNESSING))
+						for (float c = 0; c < Mathf.PI * 2; c += 0.4f*(1.1f - (float)i/FATNESSING))
 						{
 							checkTexture.SetPixel((int)(Mathf.Sin(c) * i + x),
 												(int)(Mathf.Cos(c) * i + y), white);
@@ -122,7 +122,7 @@ public class Summon : MonoBehaviour
 			{
 				dragging = true;
 				// A new press restarts the stroke so it is not joined to the previous one.
-				lp = nullvector;
+				lastPoint = nullvector;
 			}
 			else if (Input.GetMouseButtonUp(0))
 			{
@@ -139,20 +139,20 @@ public class Summon : MonoBehaviour
 				if (Physics.Raycast(ray, out hit))
 				{
 					Vector3 v = transform.InverseTransformPoint(hit.point);
-					if (lp == nullvector)
+					if (lastPoint == nullvector)
 					{
-						lp = v;
+						lastPoint = v;
 					}
 					// Maps local x/z of ±5 onto 0..1024 with both axes flipped: x = -2.5 gives
 					// 768, x = 0 gives 512.
 					Line(inputTexture,
 						(int)(((-v.x) / 5.0f) * 512.0f + 512.0f),
 						(int)(((-v.z) / 5.0f) * 512.0f + 512.0f),
-						(int)(((-lp.x) / 5.0f) * 512.0f + 512.0f),
-						(int)(((-lp.z) / 5.0f) * 512.0f + 512.0f),
+						(int)(((-lastPoint.x) / 5.0f) * 512.0f + 512.0f),
+						(int)(((-lastPoint.z) / 5.0f) * 512.0f + 512.0f),
 						8,
 						new Color(0.8f, 0.8f, 0.8f, 1.0f));
-					lp = v;
+					lastPoint = v;
 				}
 			}
 
@@ -205,9 +205,6 @@ public class Summon : MonoBehaviour
 		{
 			for (int x = 0; x < CHECK_GRANULARITY; x++)
 			{
-				float tx = (float)x / (float)CHECK_GRANULARITY;
-				float ty = (float)y / (float)CHECK_GRANULARITY;
-
 				// Every result pixel is cleared first, so only this round's hits stay white.
 				successTexture.SetPixel(x, y, new Color(0.0f, 0.0f, 0.0f, 0.0f));
 
@@ -234,9 +231,9 @@ public class Summon : MonoBehaviour
 		Debug.Log("UsedInk: " + usedInk);
 		Debug.Log("Hits: " + successes);
 		Debug.Log("Errors: " + errors);
-		Debug.Log("Score: " + ((float)(successes - errors) / (float)usedInk * 100.0f));
+		Debug.Log("Score: " + ((float)(successes - errors) / usedInk * 100.0f));
 
-		return (float)(successes - errors) / (float)usedInk;
+		return (float)(successes - errors) / usedInk;
 	}
 
 	private static int[] findBounds(Texture2D target)
@@ -303,7 +300,7 @@ public class Summon : MonoBehaviour
 	{
 		for (int i = 1; i < s; i += 3)
 		{
-			for (float c = 0; c < 6.2831855f; c += 2.0f*(1.1f - (float)i/(float)s))
+			for (float c = 0; c < Mathf.PI * 2; c += 2.0f*(1.1f - (float)i/s))
 			{
 				t.SetPixel((int)(Mathf.Sin(c) * i + x),
 									(int)(Mathf.Cos(c) * i + y),
@@ -319,8 +316,6 @@ public class Summon : MonoBehaviour
 	/// </summary>
 	private void Line(Texture2D t, int x0, int y0, int x1, int y1, int s, Color color)
 	{
-		int pw = inputTexture.width;
-		int lh = inputTexture.height;
 		bool steep = Mathf.Abs(y1 - y0) > Mathf.Abs(x1 - x0);
 		if (steep)
 		{
